@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no logic; both Unity callbacks are empty.
+/// </summary>
+public class Localisation : MonoBehaviour 
+{
+	
+	void Start () 
+	{
+		
+	}
+
+	void Update () 
+	{
+	
+	}
+}
