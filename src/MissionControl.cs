@@ -377,6 +377,9 @@ public class MissionControl : MonoBehaviour
 		if(missionStatus == MissionStatus.failed){
 			StartCoroutine (LightRed());
 		}
+		if (missionType == MissionType.classic && shipsDestroyed > PlayerPrefs.GetInt("ClassicRecords")){
+			PlayerPrefs.SetInt("ClassicRecords" , shipsDestroyed);
+		}
 		// hide platformHealth gui
 		guiPlatformHealth.SetActive(false);
 		// pull up mission complete menu

@@ -60,7 +60,40 @@ namespace Game.Tests
 		public static CrossLevelControl Settings => Session.crossLevelControl.GetComponent<CrossLevelControl>();
 
 		// Through the policy and the splash to the main menu's first menu.
-		public Play ToMainMenu() => Do("tap OkButton", "wait 5");
+		public Play ToMainMenu() => Do("wait 0.1", "tap OkButton", "wait 5");
+
+		// Runs frames until the condition holds, at most that many seconds.
+		public bool WaitFor(Func<bool> condition, float seconds = 60)
+		{
+			for (int frame = 0; frame < seconds / 0.02f; frame++) {
+				if (condition()) {
+					return true;
+				}
+				Do("wait 0.02");
+			}
+			return condition();
+		}
+
+		public static ShipController[] Ships => UnityEngine.Object.FindObjectsOfType(typeof(ShipController)).Cast<ShipController>().ToArray();
+
+		public static MissionControl Mission => UnityEngine.Object.FindObjectOfType<MissionControl>();
+
+		// Fires straight ahead once a moving ship will cross the gun's line as the torpedo gets there.
+		public bool FireAtShip(string command = "key Space", Func<ShipController, bool> which = null, float seconds = 60)
+		{
+			var last = new System.Collections.Generic.Dictionary<ShipController, float>();
+			return WaitFor(() => {
+				foreach (ShipController ship in Ships.Where(s => which == null || which(s))) {
+					float x = ship.transform.position.x;
+					if (last.TryGetValue(ship, out float before) && x != before && Math.Abs(x + (x - before) * 112) < 0.08f && GameObject.Find("Torpeda(Clone)") == null) {
+						Do(command);
+						return true;
+					}
+					last[ship] = x;
+				}
+				return false;
+			}, seconds);
+		}
 
 		public void Dispose() { File.Delete(preferences); }
 	}
