@@ -565,5 +565,6 @@ public class MissionControl : MonoBehaviour
 				MasterLight.GetComponent<Light> ().intensity = 0.50f;
 				MasterLight.GetComponent<Light> ().color = new Color (1.00f, 0.10f, 0.10f, 1.0f);
 				yield return new WaitForSeconds (1.0f);
+				MasterLight.GetComponent <MasterLightControl>().coroutineWorking = false;
 	}
 }

@@ -78,14 +78,41 @@ namespace Game.Tests
 
 		public static MissionControl Mission => UnityEngine.Object.FindObjectOfType<MissionControl>();
 
-		// Fires straight ahead once a moving ship will cross the gun's line as the torpedo gets there.
+		// Puts the mission's settings into CrossLevelControl, as the menus do, and loads the mission.
+		public Play Start(CrossLevelControl.MissionType type, int ships, int torpedoes, Action<CrossLevelControl> more = null)
+		{
+			CrossLevelControl settings = Settings;
+			settings.missionType = type;
+			settings.shipsToDestroy = ships;
+			settings.torpedaAmmount = torpedoes;
+			settings.allowMedium = true;
+			more?.Invoke(settings);
+			Application.LoadLevel("Mission");
+			return Do("wait 0.04");
+		}
+
+		static Transform Gun => GameObject.Find("TorpedaGun").transform;
+
+		// Turns the periscope until the gun points at that spot on the water.
+		public Play Aim(float x, float z)
+		{
+			Vector3 heading = Gun.rotation * Vector3.forward;
+			double turn = (Math.Atan2(x - Gun.position.x, z - Gun.position.z) - Math.Atan2(heading.x, heading.z)) * 180 / Math.PI;
+			int frames = (int)Math.Round(Math.Abs(turn) / 0.3);
+			return frames == 0 ? this : Do((turn > 0 ? "hold RotateRight " : "hold RotateLeft ") + (frames * 0.02f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		// Fires once a moving ship will cross the gun's line as the torpedo gets to the lane.
 		public bool FireAtShip(string command = "key Space", Func<ShipController, bool> which = null, float seconds = 60)
 		{
+			Vector3 heading = Gun.rotation * Vector3.forward;
+			float steps = (0.8f - Gun.position.z) / (0.03f * heading.z);
+			float aim = Gun.position.x + heading.x * 0.03f * steps;
 			var last = new System.Collections.Generic.Dictionary<ShipController, float>();
 			return WaitFor(() => {
 				foreach (ShipController ship in Ships.Where(s => which == null || which(s))) {
 					float x = ship.transform.position.x;
-					if (last.TryGetValue(ship, out float before) && x != before && Math.Abs(x + (x - before) * 112) < 0.08f && GameObject.Find("Torpeda(Clone)") == null) {
+					if (last.TryGetValue(ship, out float before) && x != before && Math.Abs(x + (x - before) * (steps + 2) - aim) < 0.08f && GameObject.Find("Torpeda(Clone)") == null) {
 						Do(command);
 						return true;
 					}
@@ -95,6 +122,10 @@ namespace Game.Tests
 			}, seconds);
 		}
 
-		public void Dispose() { File.Delete(preferences); }
+		public void Dispose()
+		{
+			File.Delete(preferences);
+			Assert.Equal(0, Player.exceptions);
+		}
 	}
 }
