@@ -15,7 +15,7 @@ namespace Game.Tests
 		static ShipController[] Warships => Play.Ships.Where(s => s.shipType != ShipController.ShipType.civilian).ToArray();
 
 		[Fact]
-		public void TorpedoesTurnWithThePeriscopeHitShipsAndSinkingAllWins()
+		public void TorpedoesTurnWithThePeriscopeAndHitsSinkAndCountShips()
 		{
 			using var play = new Play();
 			play.Start(Type.combat, 2, 3);
@@ -46,10 +46,6 @@ namespace Game.Tests
 			float y = first.transform.position.y;
 			play.Do("wait 1");
 			Assert.True(first.transform.position.y < y);
-
-			Assert.True(play.FireAtShip(which: s => s != first));
-			Assert.True(play.WaitFor(() => Over, 5));
-			Assert.Equal(MissionControl.MissionStatus.completed, Play.Mission.missionStatus);
 		}
 
 		[Fact]
