@@ -6,7 +6,7 @@ namespace UnityEngine
 	// A box centred on its object's position; the example sets its size.
 	public class Collider : Component
 	{
-		public Vector3 size = Vector3.one;
+		public Vector3 size { get; set; } = Vector3.one;
 	}
 
 	public struct Ray
@@ -27,7 +27,7 @@ namespace UnityEngine
 	// Orthographic only.
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5f;
+		public float orthographicSize { get; set; } = 5f;
 
 		public static Camera main => FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled);
 
@@ -51,24 +51,24 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
-		public Color color = Color.white;
+		public float intensity { get; set; } = 1f;
+		public Color color { get; set; } = Color.white;
 	}
 
 	public class GUIText : Behaviour
 	{
-		public string text = "";
+		public string text { get; set; } = "";
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
+		public bool enabled { get; set; } = true;
 	}
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
-		public Color color = Color.white;
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
 	}
 
 	public class MeshRenderer : Renderer
@@ -88,7 +88,7 @@ namespace UnityEngine
 
 	public static class AudioListener
 	{
-		public static bool pause;
+		public static bool pause { get; set; }
 	}
 
 	public class Animator : Behaviour

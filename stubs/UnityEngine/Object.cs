@@ -61,7 +61,7 @@ namespace UnityEngine
 		internal bool persistent;
 		readonly Transform ownTransform;
 
-		public string tag = "Untagged";
+		public string tag { get; set; } = "Untagged";
 
 		public GameObject(string name) : this(name, true) { }
 		public GameObject() : this("New Game Object") { }

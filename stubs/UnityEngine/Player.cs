@@ -167,7 +167,7 @@ namespace UnityEngine
 
 		static void Send(Behaviour b, string message, params object[] arguments)
 		{
-			MethodInfo method = Find(b.GetType(), message, arguments.Select(a => a.GetType() == typeof(bool) ? typeof(bool) : typeof(Collider)).ToArray());
+			MethodInfo method = Find(b.GetType(), message, arguments.Select(a => a is Collider ? typeof(Collider) : a.GetType()).ToArray());
 			if (method == null) {
 				return;
 			}

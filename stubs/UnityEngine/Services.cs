@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		public static float time => (float)now;
 		public static float deltaTime => delta;
-		public static float timeScale = 1f;
+		public static float timeScale { get; set; } = 1f;
 	}
 
 	public enum KeyCode
@@ -58,7 +58,7 @@ namespace UnityEngine
 	{
 		public static int width => 1920;
 		public static int height => 1080;
-		public static bool fullScreen;
+		public static bool fullScreen { get; set; }
 	}
 
 	public static class Physics
@@ -208,7 +208,7 @@ namespace UnityEngine.UI
 {
 	public class Button : Behaviour
 	{
-		public bool interactable = true;
-		public Events.UnityEvent onClick = new Events.UnityEvent();
+		public bool interactable { get; set; } = true;
+		public Events.UnityEvent onClick { get; set; } = new Events.UnityEvent();
 	}
 }

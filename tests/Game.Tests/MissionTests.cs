@@ -10,8 +10,6 @@ namespace Game.Tests
 	{
 		static int Count(string name) => GameObject.FindGameObjectsWithTag("Untagged").Count(go => go.name == name);
 
-		static bool Over => GameObject.Find("MissionCompleteMenu") != null;
-
 		static ShipController[] Warships => Play.Ships.Where(s => s.shipType != ShipController.ShipType.civilian).ToArray();
 
 		[Fact]
@@ -53,7 +51,7 @@ namespace Game.Tests
 		{
 			using var play = new Play();
 			play.Start(Type.combat, 2, 1).Do("wait 0.1", "key Space");
-			Assert.True(play.WaitFor(() => Over, 6));
+			Assert.True(play.WaitFor(() => Play.Over, 6));
 			Assert.Equal(MissionControl.MissionStatus.failed, Play.Mission.missionStatus);
 			Light master = Play.Find<Light>("MasterLight");
 			play.Do("wait 0.5");
@@ -74,7 +72,7 @@ namespace Game.Tests
 			Assert.Equal(1, new[] { settings.allowLight, settings.allowMedium, settings.allowHeavy }.Count(allowed => allowed));
 			Assert.Equal(stored + "(Clone)", Play.Ships[0].name);
 			Assert.True(play.FireAtShip());
-			Assert.True(play.WaitFor(() => Over, 5));
+			Assert.True(play.WaitFor(() => Play.Over, 5));
 			Assert.Equal(MissionControl.MissionStatus.completed, Play.Mission.missionStatus);
 		}
 
@@ -109,11 +107,11 @@ namespace Game.Tests
 			play.Do("wait 0.1");
 			Assert.Single(Play.Ships, s => s.shipType == ShipController.ShipType.civilian);
 			Assert.All(Play.Ships, s => Assert.True(s.lookRight));
-			Assert.False(Over);
+			Assert.False(Play.Over);
 			Assert.True(play.WaitFor(() => Play.Mission.convoyLeft, 30));
 			Assert.Contains(Warships, s => s.transform.position.x > 1.4f);
 			play.Do("wait 0.1");
-			Assert.True(Over);
+			Assert.True(Play.Over);
 			Assert.Equal(MissionControl.MissionStatus.failed, Play.Mission.missionStatus);
 		}
 
@@ -123,7 +121,7 @@ namespace Game.Tests
 			using var play = new Play();
 			play.Start(Type.convoy, 1, 10000);
 			Assert.True(play.FireAtShip(which: s => s.shipType == ShipController.ShipType.civilian));
-			Assert.True(play.WaitFor(() => Over, 5));
+			Assert.True(play.WaitFor(() => Play.Over, 5));
 			Assert.True(Play.Mission.civilianHit);
 			Assert.Equal(MissionControl.MissionStatus.failed, Play.Mission.missionStatus);
 		}
@@ -140,7 +138,7 @@ namespace Game.Tests
 			Assert.True(play.WaitFor(() => Count("Missile(Clone)") > 0, 20));
 			Assert.True(play.WaitFor(() => Play.Mission.platformHealth == 12, 5));
 			Assert.Equal("12", play.Text("GUI_platform_health"));
-			Assert.True(play.WaitFor(() => Over, 120));
+			Assert.True(play.WaitFor(() => Play.Over, 120));
 			Assert.True(Play.Mission.platformHealth <= 0);
 			Assert.NotNull(GameObject.Find("TowerDestroyed"));
 			Assert.Equal(MissionControl.MissionStatus.failed, Play.Mission.missionStatus);
@@ -167,7 +165,7 @@ namespace Game.Tests
 			play.Start(Type.pirate, 1, 10000).Do("wait 1");
 			play.Aim(0.7f * Math.Sign(Warships.Single().transform.position.x), 1);
 			Assert.True(play.FireAtShip(which: s => s.shipType != ShipController.ShipType.civilian));
-			Assert.True(play.WaitFor(() => Over, 5));
+			Assert.True(play.WaitFor(() => Play.Over, 5));
 			Assert.Equal(MissionControl.MissionStatus.completed, Play.Mission.missionStatus);
 		}
 

@@ -6,8 +6,6 @@ namespace Game.Tests
 {
 	public class PauseResultsTests
 	{
-		static bool Over => GameObject.Find("MissionCompleteMenu") != null;
-
 		static bool Paused(Play play) =>
 			Time.timeScale == 0 && Play.Find<SpriteRenderer>("PauseButton").sprite.name == "Play" && GameObject.Find("PauseMenu") != null && GameObject.Find("GameMenu") == null;
 
@@ -63,7 +61,7 @@ namespace Game.Tests
 		{
 			using var play = new Play();
 			play.Start(Type.combat, 2, 1).Do("wait 0.1", "key Space");
-			Assert.True(play.WaitFor(() => Over, 6));
+			Assert.True(play.WaitFor(() => Play.Over, 6));
 			play.Do("wait 0.5");
 			Assert.Null(GameObject.Find("GameMenu"));
 			Assert.Null(GameObject.Find("PauseButton"));
@@ -99,7 +97,7 @@ namespace Game.Tests
 			Assert.True(play.FireAtShip());
 			Assert.True(play.WaitFor(() => Play.Mission.shipsDestroyed == 1, 4));
 			Assert.True(play.FireAtShip(which: s => s.hitted == false && s.transform.position.y == -0.7f));
-			Assert.True(play.WaitFor(() => Over, 5));
+			Assert.True(play.WaitFor(() => Play.Over, 5));
 			play.Do("wait 3");
 			Assert.Equal("Mission completed", play.Text("MissionCompleteMenu/MissionStatus"));
 			Assert.Equal("Torpedoes launched: 3", play.Text("MissionCompleteMenu/TorpedoesLaunched"));
@@ -115,7 +113,7 @@ namespace Game.Tests
 			PlayerPrefs.SetString("worldMapInfo", "1121223344551111");
 			play.ToMainMenu().Do("tap CareerButton", "wait 0.4", "tap GenericWorldMission(Clone) 1", "wait 0.4", "tap StartMission", "wait 2.1");
 			Assert.True(play.FireAtShip());
-			Assert.True(play.WaitFor(() => Over, 5));
+			Assert.True(play.WaitFor(() => Play.Over, 5));
 			Assert.Equal("1101223344551111", PlayerPrefs.GetString("worldMapInfo"));
 			Assert.Equal(1, PlayerPrefs.GetInt("playerMissionsCompleted"));
 			play.Do("wait 0.1", "tap FinishMissionButton", "wait 2.1", "wait 0.4");

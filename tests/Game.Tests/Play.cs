@@ -76,6 +76,8 @@ namespace Game.Tests
 
 		public static ShipController[] Ships => UnityEngine.Object.FindObjectsOfType(typeof(ShipController)).Cast<ShipController>().ToArray();
 
+		public static bool Over => GameObject.Find("MissionCompleteMenu") != null;
+
 		public static MissionControl Mission => UnityEngine.Object.FindObjectOfType<MissionControl>();
 
 		// Puts the mission's settings into CrossLevelControl, as the menus do, and loads the mission.
