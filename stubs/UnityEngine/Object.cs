@@ -64,7 +64,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 
 		public GameObject(string name) : this(name, true) { }
-		public GameObject() : this("New Game Object") { }
 
 		internal GameObject(string name, bool root)
 		{
@@ -77,7 +76,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform => ownTransform;
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (ownTransform.parent == null || ownTransform.parent.gameObject.activeInHierarchy);
 		internal bool InScene => !destroyed && !ownTransform.root.gameObject.prefab;
@@ -167,7 +165,7 @@ namespace UnityEngine
 			set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 		}
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 
 		internal Transform root => parentTransform == null ? this : parentTransform.root;
 
@@ -213,7 +211,6 @@ namespace UnityEngine
 
 		static float Divide(float a, float b) => b == 0 ? 0 : a / b;
 
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
