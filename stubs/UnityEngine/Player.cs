@@ -147,9 +147,12 @@ namespace UnityEngine
 		internal static void SendToAll(string message, bool? argument)
 		{
 			foreach (Behaviour b in ActiveBehaviours()) {
-				if (Alive(b) && argument.HasValue && Find(b.GetType(), message, typeof(bool)) != null) {
+				if (!Alive(b)) {
+					continue;
+				}
+				if (argument.HasValue && Find(b.GetType(), message, typeof(bool)) != null) {
 					Send(b, message, argument.Value);
-				} else if (Alive(b)) {
+				} else {
 					Send(b, message);
 				}
 			}
@@ -157,7 +160,7 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string message, params Type[] parameters)
 		{
-			string key = message + parameters.Length;
+			string key = message + "(" + string.Join(",", parameters.Select(p => p.Name)) + ")";
 			if (!methods.TryGetValue((type, key), out MethodInfo method)) {
 				method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, parameters, null);
 				methods[(type, key)] = method;
@@ -219,8 +222,7 @@ namespace UnityEngine
 					b.onEnableSent = false;
 				}
 			}
-			routines.RemoveAll(r => ReferenceEquals(r.owner.gameObject, go));
-			overlaps.RemoveWhere(pair => ReferenceEquals(pair.Item1.gameObject, go) || ReferenceEquals(pair.Item2.gameObject, go));
+			Forget(go);
 			foreach (Transform child in go.transform.children) {
 				if (child.gameObject.active) {
 					Deactivate(child.gameObject);
@@ -333,11 +335,17 @@ namespace UnityEngine
 			foreach (Component c in go.components) {
 				c.destroyed = true;
 			}
-			routines.RemoveAll(r => ReferenceEquals(r.owner.gameObject, go));
-			overlaps.RemoveWhere(pair => ReferenceEquals(pair.Item1.gameObject, go) || ReferenceEquals(pair.Item2.gameObject, go));
+			Forget(go);
 			foreach (Transform child in go.transform.children) {
 				MarkDestroyed(child.gameObject);
 			}
+		}
+
+		// An object that leaves the scene or goes inactive stops its coroutines and its overlaps.
+		static void Forget(GameObject go)
+		{
+			routines.RemoveAll(r => ReferenceEquals(r.owner.gameObject, go));
+			overlaps.RemoveWhere(pair => ReferenceEquals(pair.Item1.gameObject, go) || ReferenceEquals(pair.Item2.gameObject, go));
 		}
 
 		// Clones the whole hierarchy and points references inside the original at the matching clones.
