@@ -95,10 +95,7 @@ namespace Example
 				}
 			}, () => {
 				Input.mouseDown = true;
-				Button button = target.GetComponent<Button>();
-				if (button != null && button.interactable) {
-					button.onClick.Invoke();
-				}
+				Input.clicked = target.GetComponent<Button>();
 			});
 		}
 

@@ -105,6 +105,9 @@ namespace UnityEngine
 				CheckTriggers();
 			}
 			Time.delta = FrameTime * Time.timeScale;
+			if (Input.clicked != null && Input.clicked.interactable) {
+				Input.clicked.onClick.Invoke();
+			}
 			Broadcast("Update");
 			RunInvokes();
 			RunRoutines(false);

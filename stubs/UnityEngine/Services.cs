@@ -37,6 +37,7 @@ namespace UnityEngine
 		internal static bool mouseHeld;
 		internal static GameObject touched;
 		internal static Vector3 pointer;
+		internal static UI.Button clicked;
 
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 		public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
@@ -51,6 +52,7 @@ namespace UnityEngine
 			mouseDown = false;
 			mouseHeld = false;
 			touched = null;
+			clicked = null;
 		}
 	}
 

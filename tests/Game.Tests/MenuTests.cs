@@ -13,18 +13,18 @@ namespace Game.Tests
 		public void FirstStartAcceptsThePolicyAndLaterStartsSkipIt()
 		{
 			using var play = new Play();
+			play.Do("tap OkButton");
+			Assert.Equal(1, PlayerPrefs.GetInt("Accepted"));
+			Assert.False(Play.Find<Button>("OkButton").interactable);
 			TextWriter console = Console.Out;
 			var opened = new StringWriter();
 			Console.SetOut(opened);
 			try {
-				play.Do("wait 0.1", "tap PPLink");
+				play.Do("tap PPLink");
 			} finally {
 				Console.SetOut(console);
 			}
 			Assert.Equal("OpenURL http://www.gamestudio.example/privacypolicy.php", opened.ToString().Trim());
-			play.Do("tap OkButton");
-			Assert.Equal(1, PlayerPrefs.GetInt("Accepted"));
-			Assert.False(Play.Find<Button>("OkButton").interactable);
 			play.Do("wait 0.9");
 			Assert.Equal("PrivacyPolicy", play.Scene);
 			play.Do("wait 0.2");
