@@ -50,7 +50,7 @@ public class AutoType : MonoBehaviour {
                 GetComponent<AudioSource>().PlayOneShot(sound);
             }
             
-            if (GetComponent<GUIText>().text.Length == count)
+            if (GetComponent<GUIText>().text.Length == message.Length)
             {
                 count = 0;
                 typing = false;

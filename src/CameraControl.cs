@@ -81,7 +81,7 @@ public class CameraControl : MonoBehaviour
 				}
 			}
 		}
-		else
+		else if (!Input.GetKey(KeyCode.RightArrow)&!Input.GetKey(KeyCode.LeftArrow))
 			RotationSound(false);
 	}
 	

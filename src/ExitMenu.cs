@@ -21,7 +21,7 @@ public class ExitMenu : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		newbyLanguage = (TextAsset)Resources.Load("Localization/" + DetectLanguage() + ".xml");
+		newbyLanguage = (TextAsset)Resources.Load("Localization/" + DetectLanguage());
 		
 		// Russian gets the Russian exit sprite; every other language gets the English one.
 		if (DetectLanguage()== "Russian") {

@@ -17,7 +17,7 @@ public class ImagePreview : MonoBehaviour {
 	
 	void Start () 
 	{
-		newbyLanguage = (TextAsset)Resources.Load("Localization/" + DetectLanguage() + ".xml");
+		newbyLanguage = (TextAsset)Resources.Load("Localization/" + DetectLanguage());
 		
 		if (DetectLanguage()== "Russian") {
 			gameObject.GetComponent<SpriteRenderer>().sprite = ruPreview;

@@ -117,13 +117,6 @@ public class MissionControl : MonoBehaviour
 			GetMissionData();
 			// save allowed ships to spawn after loading data
 			SaveAllowedShips();
-			// spawn mine field if needed
-			if (hasMines)
-			{
-				// The mine field is instantiated here and again further down when hasMines is set,
-				// so such missions get two copies.
-				Instantiate(mineField , transform.position , transform.rotation);
-			}
 
 			// set default mission values
 
@@ -137,9 +130,9 @@ public class MissionControl : MonoBehaviour
 					maxShipsOnScreen = shipsToDestroy;
 				}
 				// spawn time control
-				ResetSpawnTime(); 
 				spawnTimeMin = 3;
 				spawnTimeMax = 5;
+				ResetSpawnTime(); 
 			}
 			// sniper mission
 			if (missionType == MissionType.sniper){
@@ -202,9 +195,9 @@ public class MissionControl : MonoBehaviour
 				maxShipsOnScreen = shipsToDestroy;
 			}
 			// spawn time control
-			ResetSpawnTime(); 
 			spawnTimeMin = 3;
 			spawnTimeMax = 5;
+			ResetSpawnTime(); 
 		}
 	}
 
@@ -296,7 +289,7 @@ public class MissionControl : MonoBehaviour
 
 	/// <summary>
 	/// Each failure branch calls MissionComplete, but later branches can still run in the same
-	/// frame, so a win can overwrite a failure set moments earlier.
+	/// frame; the win is checked only while no failure has been set.
 	/// </summary>
 	void CheckMissionTask()
 	{	
@@ -338,7 +331,7 @@ public class MissionControl : MonoBehaviour
 			}
 		}
 		// if mission completed
-		if (GameObject.Find("Torpeda(Clone)") == null && shipsDestroyed >= shipsToDestroy )
+		if (missionStatus == MissionStatus.inProgress && GameObject.Find("Torpeda(Clone)") == null && shipsDestroyed >= shipsToDestroy )
 		{	
 			// save data
 			if (missionType != MissionControl.MissionType.classic){

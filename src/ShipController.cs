@@ -250,7 +250,7 @@ public class ShipController : MonoBehaviour
                 {
                     Quaternion newRotation = gameObject.transform.localRotation;
                     Transform trans = gameObject.transform;
-                    newRotation.y = 180;
+                    newRotation = Quaternion.Euler(newRotation.eulerAngles.x, 180, newRotation.eulerAngles.z);
                     // A ship already hit is moved back 0.5 on z and turned before the flip.
                     trans.localPosition = trans.localPosition - new Vector3(0, 0, 0.5f);
                     gameObject.transform.localRotation = newRotation;

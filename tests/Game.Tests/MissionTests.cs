@@ -198,13 +198,13 @@ namespace Game.Tests
 			using var play = new Play();
 			play.Start(Type.combat, 5, 5, s => s.hasMines = true);
 			GameObject[] mines = GameObject.FindGameObjectsWithTag("Untagged").Where(go => go.name == "Mine(Clone)").ToArray();
-			Assert.Equal(6, mines.Length);
+			Assert.Equal(3, mines.Length);
 			Assert.All(mines, m => Assert.InRange(m.transform.position.y, -1.11f, -0.99f));
 			GameObject target = mines.OrderBy(m => Math.Abs(m.transform.position.x / (m.transform.position.z + 2.5f))).First();
 			play.Aim(target.transform.position.x, target.transform.position.z).Do("key Space");
 			Assert.True(play.WaitFor(() => GameObject.Find("smallExplosion(Clone)") != null, 3));
 			play.Do("wait 0.02");
-			Assert.Equal(5, Count("Mine(Clone)"));
+			Assert.Equal(2, Count("Mine(Clone)"));
 			Assert.Null(GameObject.Find("Torpeda(Clone)"));
 			play.Do("wait 1");
 			Assert.Null(GameObject.Find("smallExplosion(Clone)"));
