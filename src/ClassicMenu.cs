@@ -46,7 +46,7 @@ public class ClassicMenu : MonoBehaviour {
 				lineLength = 0;
 			
 			if (lineLength == 43) {
-				if (whitespacePosition != tempString.Length) {
+				if (whitespacePosition != tempString.Length && wordLength < lineLength) {
 					tempString = tempString.Insert(whitespacePosition,"\n");
 					lineLength = wordLength;
 				}

@@ -337,7 +337,7 @@ public class GenericMissionControl : MonoBehaviour
 			
 			
 			if (lineLength == 17) {
-				if (whitespacePosition != tempString.Length) {
+				if (whitespacePosition != tempString.Length && wordLength < lineLength) {
 					tempString = tempString.Insert(whitespacePosition,"\n");
 					lineLength = wordLength;
 				}

@@ -43,14 +43,15 @@ public class InstructionText : MonoBehaviour {
 			// and becomes the new line's length.
 			if(lineLength == 43)
 			{
-				if(whitespacePosition != tempString.Length)
+				if(whitespacePosition != tempString.Length && wordLength < lineLength)
 				{
 					tempString = tempString.Insert(whitespacePosition, "\n");
 					lineLength = wordLength;
 				}
 				else
 				{
-					// The 43rd character was itself a space, so the new line starts empty.
+					// The 43rd character was itself a space, or the line has none, so the new line
+					// starts empty.
 					tempString += "\n";
 					lineLength = 0;
 				}

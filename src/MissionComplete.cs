@@ -51,12 +51,6 @@ public class MissionComplete : MonoBehaviour {
 	}
 
 	void Update () {
-	
-	}
-
-	void FixedUpdate () {
-		// A click is read inside FixedUpdate, so it is caught only on a frame where a physics step
-		// also runs and may be missed.
 		if(Input.GetMouseButtonDown(0)){ //mouse control under Mission x menu
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			RaycastHit hit;

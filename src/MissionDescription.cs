@@ -28,6 +28,7 @@ public class MissionDescription : MonoBehaviour
 	{	
 		if (crossLevelControl.GetComponent <CrossLevelControl>().missionDescription != null){
 			tempString = "";
+			count = lineLength = wordLength = 0;
 			missionDescription = crossLevelControl.GetComponent <CrossLevelControl>().missionDescription;
 			crossLevelControl.GetComponent <CrossLevelControl>().missionDescription = null;
 			
@@ -49,14 +50,12 @@ public class MissionDescription : MonoBehaviour
 					lineLength = 0;
 				}
 				
-				// If the line ends exactly after a space, a plain break is appended; otherwise the
-				// break goes in after the last space and the new line starts with the current
-				// word's length.
+				// If the line ends exactly after a space or holds no space, a plain break is appended;
+				// otherwise the break goes in after the last space and the new line starts with the
+				// current word's length.
 				if(lineLength == 40)
 				{
-					// whitespacePosition is not reset between descriptions, so a text with no
-					// space before its 40th character breaks at a stale position.
-					if (whitespacePosition != tempString.Length)
+					if (whitespacePosition != tempString.Length && wordLength < lineLength)
 					{
 						tempString = tempString.Insert (whitespacePosition , "\n");
 						lineLength = wordLength;

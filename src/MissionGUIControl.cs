@@ -123,9 +123,9 @@ public class MissionGUIControl : MonoBehaviour
 			torpedaIndex ++;
 		}
 		startTorpeda = false;
-		// Always destroys element 0; with 20 or fewer torpedoes the advanced index then points to
+		// Destroys the launched icon; with 20 or fewer torpedoes the advanced index then points to
 		// the next icon.
-		Destroy (torpedasArray [0]);
+		Destroy (torpedasArray [torpedaAmmount <= 20 ? torpedaIndex - 1 : 0]);
 		// re-spawn new torpeda gui array
 		if (torpedaAmmount > 20)
 		{

@@ -150,7 +150,7 @@ public class RankUp : MonoBehaviour
 			}
 
 			if (lineLength == 35) {
-				if (whitespacePosition != tempString.Length) {
+				if (whitespacePosition != tempString.Length && wordLength < lineLength) {
 					// Inserting at the space keeps the current word whole; the new line already
 					// holds wordLength characters.
 					tempString = tempString.Insert (whitespacePosition, "\n");

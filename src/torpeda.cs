@@ -41,7 +41,11 @@ public class Torpeda : MonoBehaviour{
     /// </summary>
     void AllowNextTorpeda() {
         Destroy(gameObject);
-        GameObject.Find("MissionGUI").GetComponent<MissionGUIControl>().TerminateTorpeda();
+        try {
+            GameObject.Find("MissionGUI").GetComponent<MissionGUIControl>().TerminateTorpeda();
+        } catch {
+            print ("gui not found");
+        }
     }
 
     void OnTriggerEnter(Collider collision){

@@ -12,8 +12,7 @@ public class TorpedaStart : MonoBehaviour {
 	}
 
     void Update()    {
-        // The space key does not check the remaining torpedo count, unlike the fire button.
-        if ((Input.GetKeyDown(KeyCode.Space)) && (!GameObject.Find("Torpeda(Clone)"))){
+        if ((Input.GetKeyDown(KeyCode.Space)) && (!GameObject.Find("Torpeda(Clone)")) && GameObject.Find("MissionGUI") && GameObject.Find("MissionGUI").GetComponent<MissionGUIControl>().torpedaAmmount > 0){
             LaunchTorpeda();
         }
         if (Input.GetMouseButtonDown(0)) {

@@ -83,6 +83,13 @@ namespace Game.Tests
 			Assert.StartsWith("Mission briefing\n\nMission type: Combat patrol mission\n\n", text);
 			Assert.Contains("Ships to destroy: 12\nTorpedoes: 14\n", text);
 			Assert.All(text.Split('\n'), line => Assert.True(line.Length <= 40, line));
+			// A text with no spaces, as in Japanese, breaks at 40 characters, each time afresh.
+			string japanese = "敵の艦隊がこの海域に接近している。魚雷で全ての軍艦を撃沈せよ。民間船には決して当ててはならない。";
+			for (int i = 0; i < 2; i++) {
+				Play.Settings.missionDescription = japanese;
+				play.Do("wait 0.02");
+				Assert.Equal(japanese.Insert(40, "\n"), play.Text("MissionBriefing"));
+			}
 			CrossLevelControl settings = Play.Settings;
 			Assert.Equal(CrossLevelControl.MissionType.combat, settings.missionType);
 			Assert.Equal((0, 12, 14), (settings.missionIndex, settings.shipsToDestroy, settings.torpedaAmmount));

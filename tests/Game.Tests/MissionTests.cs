@@ -53,6 +53,8 @@ namespace Game.Tests
 			play.Start(Type.combat, 2, 1).Do("wait 0.1", "key Space");
 			Assert.True(play.WaitFor(() => Play.Over, 6));
 			Assert.Equal(MissionControl.MissionStatus.failed, Play.Mission.missionStatus);
+			play.Do("key Space", "wait 0.1");
+			Assert.Null(GameObject.Find("Torpeda(Clone)"));
 			Light master = Play.Find<Light>("MasterLight");
 			play.Do("wait 0.5");
 			Assert.True(master.color.g < 0.2f);
@@ -108,11 +110,16 @@ namespace Game.Tests
 			Assert.Single(Play.Ships, s => s.shipType == ShipController.ShipType.civilian);
 			Assert.All(Play.Ships, s => Assert.True(s.lookRight));
 			Assert.False(Play.Over);
+			// A torpedo still running when the mission fails ends after the mission GUI has gone.
+			Assert.True(play.WaitFor(() => Warships.Any(s => s.transform.position.x > 1.3f), 30));
+			play.Do("key Space");
 			Assert.True(play.WaitFor(() => Play.Mission.convoyLeft, 30));
 			Assert.Contains(Warships, s => s.transform.position.x > 1.4f);
 			play.Do("wait 0.1");
 			Assert.True(Play.Over);
 			Assert.Equal(MissionControl.MissionStatus.failed, Play.Mission.missionStatus);
+			Assert.Null(GameObject.Find("MissionGUI"));
+			Assert.True(play.WaitFor(() => GameObject.Find("Torpeda(Clone)") == null, 5));
 		}
 
 		[Fact]
@@ -276,6 +283,8 @@ namespace Game.Tests
 			play.Do("key Space", "wait 0.2");
 			Assert.Equal(2, Count("GUI_Torpeda(Clone)"));
 			Assert.Equal(2, Play.Find<MissionGUIControl>("MissionGUI").torpedaAmmount);
+			Assert.True(play.WaitFor(() => GameObject.Find("Torpeda(Clone)") == null, 5));
+			Assert.Equal(2, GameObject.Find("MissionGUI").transform.Cast<Transform>().Count(icon => icon.name == "GUI_Torpeda(Clone)"));
 		}
 	}
 }
