@@ -15,7 +15,7 @@ public class IcebergFieldControl : MonoBehaviour
 		// drifts left, the second right.
 		for (int k = 0;k<=1;k++) {
 			
-			icebergObj = (GameObject)Instantiate(iceberg,new Vector3(Random.Range(-0.8f,0.8f),iceberg.transform.position.y,Random.Range(-1.5f,0.5f)), iceberg.transform.rotation);
+			icebergObj = Instantiate(iceberg,new Vector3(Random.Range(-0.8f,0.8f),iceberg.transform.position.y,Random.Range(-1.5f,0.5f)), iceberg.transform.rotation);
 			if (k == 0) {
 				icebergObj.GetComponent<IcebergControl>().direction = -1;
 			}

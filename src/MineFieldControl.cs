@@ -22,7 +22,7 @@ public class MineFieldControl : MonoBehaviour {
 		float randomY = UnityEngine.Random.Range(-1.0f, -1.1f);
 		float randomZ = UnityEngine.Random.Range(-0.5f, -2.0f);
 		// Positions are world coordinates; only the rotation is taken from this object.
-		GameObject mineClone = Instantiate(mine, new Vector3(randomX, randomY, randomZ), transform.rotation); //spawn mine around the center
+		Instantiate(mine, new Vector3(randomX, randomY, randomZ), transform.rotation); //spawn mine around the center
 
 	}
 }

@@ -138,7 +138,7 @@ public class MissionGUIControl : MonoBehaviour
 		if (torpedaAmmount > 20)
 		{
 			torpedasArray = new GameObject[1];
-			GameObject torpeda = Instantiate(guiTorpeda , offset , guiTorpeda.transform.rotation) as GameObject;
+			GameObject torpeda = Instantiate(guiTorpeda , offset , guiTorpeda.transform.rotation);
 			torpeda.transform.parent = transform;	
 			torpeda.transform.localPosition = offset;
 			torpedasArray [0] = torpeda;
@@ -149,7 +149,7 @@ public class MissionGUIControl : MonoBehaviour
 			// Each icon starts 0.01 further left, e.g. 3 torpedoes sit at x 0.2, 0.19 and 0.18.
 			for (int i = 1; i <= torpedaAmmount; i ++)
 			{	
-				GameObject torpeda = Instantiate(guiTorpeda , offset , guiTorpeda.transform.rotation) as GameObject;
+				GameObject torpeda = Instantiate(guiTorpeda , offset , guiTorpeda.transform.rotation);
 				torpeda.transform.parent = transform;
 				torpeda.transform.localPosition = offset;
 				torpedasArray [i -1] = torpeda;

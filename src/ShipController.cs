@@ -266,7 +266,7 @@ public class ShipController : MonoBehaviour
 					GameObject.Find ("MissionControl").GetComponent<MissionControl> ().shipsDestroyed += 1;
 				}
                                 
-				GameObject blastSound = Instantiate (BlastSound, transform.position, transform.rotation) as GameObject;
+				GameObject blastSound = Instantiate (BlastSound, transform.position, transform.rotation);
 				shipSpeed = 0F;
 				StartCoroutine (LightRed ());
 

@@ -33,6 +33,6 @@ public class TorpedaStart : MonoBehaviour {
     }     
 
 	void LaunchTorpeda (){        
-        GameObject torpeda = (GameObject)Instantiate(Torpeda, TorpedaGun.position, TorpedaGun.rotation);
+        Instantiate(Torpeda, TorpedaGun.position, TorpedaGun.rotation);
 	}
 } 

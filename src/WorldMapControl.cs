@@ -395,7 +395,7 @@ public class WorldMapControl : MonoBehaviour {
             if (i2 == 0) {
                 if (i3 <= PlayerPrefs.GetInt("playerRank")) {
                     // Position index selects one of ten fixed map points offset from this object.
-                    gm = (GameObject) Instantiate(worldMission, missionsLocations[GetMissionPosition(i3)] + transform.position, transform.rotation);
+                    gm = Instantiate(worldMission, missionsLocations[GetMissionPosition(i3)] + transform.position, transform.rotation);
 					char[] destTmp = instring.ToCharArray();
 					// Reads the rank digit stored right after the type digit.
 					gm.GetComponent<GenericMissionControl>().playerRank = int.Parse(destTmp[i + 1].ToString());
@@ -439,7 +439,7 @@ public class WorldMapControl : MonoBehaviour {
 			pulseRateCurrent = pulseRateMax;
 			// The z value is the distance from the camera at which the point is placed.
 			Vector3 screenPos = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 9.8f));
-			GameObject pulseGM = ((GameObject) Instantiate(pulse, screenPos, pulse.transform.rotation));
+			Instantiate(pulse, screenPos, pulse.transform.rotation);
 		}
 	}
 
