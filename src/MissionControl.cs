@@ -264,7 +264,7 @@ public class MissionControl : MonoBehaviour
 	void Update ()
 	{
 		// ships on screen control
-		if (missionType == MissionControl.MissionType.classic || missionType == MissionControl.MissionType.classic){
+		if (missionType == MissionControl.MissionType.classic){
 			// Only classic recounts live ShipController objects each frame; every other type keeps
 			// a running count.
 			shipsOnScreen = FindObjectsOfType (typeof(ShipController)).Length;
@@ -343,9 +343,9 @@ public class MissionControl : MonoBehaviour
 					// worldMapInfo holds two characters per level; the first of each pair is set
 					// to '0' to mark the level done, e.g. index 3 writes position 6.
 					if (i == levelIndex * 2){
-						charArray[i] = char.Parse (0 . ToString ());
+						charArray[i] = '0';
 						worldMapInfo = new string(charArray);
-						PlayerPrefs.SetString("worldMapInfo" , worldMapInfo.ToString());
+						PlayerPrefs.SetString("worldMapInfo" , worldMapInfo);
 					}
 					
 					i++;

@@ -56,7 +56,7 @@ public class MissionGUIControl : MonoBehaviour
 			if (towerHealth >= 0){
 				platformHealthText.GetComponent<GUIText>().text = towerHealth . ToString ();
 			}
-			else platformHealthText.GetComponent<GUIText>().text = 0 . ToString ();
+			else platformHealthText.GetComponent<GUIText>().text = "0";
 		}
 
 		// new torpeda found

@@ -68,7 +68,7 @@ public class PauseMenu : MonoBehaviour
 	/// </summary>
 	void PauseControl ()
 	{
-		buttonSound.GetComponent<AudioSource> ().GetComponent<AudioSource> ().Play ();
+		buttonSound.Play ();
 
 		if (Time.timeScale != 0) {
 			Time.timeScale = 0;
@@ -121,7 +121,7 @@ public class PauseMenu : MonoBehaviour
 				// Time.timeScale is reset before loading, since it carries over into the new
 				// scene.
 				if (hit.collider.gameObject.name == "RestartButton") {
-					buttonSound.GetComponent<AudioSource> ().GetComponent<AudioSource> ().Play ();
+					buttonSound.Play ();
 					pauseButton.SetActive (false);
 					pauseMenu.SetActive (false);
 					pauseMenuSprites.SetActive (false);
@@ -130,7 +130,7 @@ public class PauseMenu : MonoBehaviour
 				}
 					
 				if (hit.collider.gameObject.name == "ExitButton") {
-					buttonSound.GetComponent<AudioSource> ().GetComponent<AudioSource> ().Play ();
+					buttonSound.Play ();
 					pauseButton.SetActive (false);
 					pauseMenu.SetActive (false);
 					pauseMenuSprites.SetActive (false);
@@ -147,7 +147,7 @@ public class PauseMenu : MonoBehaviour
 					confirmMenuSprites.SetActive (true);
 
 					if (hit.collider.gameObject.name == "YesButton") {
-						buttonSound.GetComponent<AudioSource> ().GetComponent<AudioSource> ().Play ();
+						buttonSound.Play ();
 						Time.timeScale = 1;
 						pauseButton.SetActive (false);
 						pauseMenu.SetActive (false);
@@ -173,7 +173,7 @@ public class PauseMenu : MonoBehaviour
 					}
 						
 					if (hit.collider.gameObject.name == "NoButton") {
-						buttonSound.GetComponent<AudioSource> ().GetComponent<AudioSource> ().Play ();
+						buttonSound.Play ();
 						// Clearing del closes the confirm flow and restores the pause menu.
 						del = "noLevelName";
 						confirmMenuSprites.SetActive (false);

@@ -249,12 +249,10 @@ public class ShipController : MonoBehaviour
                 if (hitted)
                 {
                     Quaternion newRotation = gameObject.transform.localRotation;
-                    Transform trans = gameObject.transform;
                     newRotation = Quaternion.Euler(newRotation.eulerAngles.x, 180, newRotation.eulerAngles.z);
                     // A ship already hit is moved back 0.5 on z and turned before the flip.
-                    trans.localPosition = trans.localPosition - new Vector3(0, 0, 0.5f);
+                    gameObject.transform.localPosition = gameObject.transform.localPosition - new Vector3(0, 0, 0.5f);
                     gameObject.transform.localRotation = newRotation;
-                    gameObject.transform.transform.localPosition = trans.localPosition;
                     gameObject.transform.GetChild(1).transform.localPosition = gameObject.transform.GetChild(1).transform.localPosition + new Vector3(0, 0, 0.072f);
                 }
 

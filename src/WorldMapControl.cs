@@ -160,7 +160,6 @@ public class WorldMapControl : MonoBehaviour {
 	/// </summary>
 	void SetMissionObstacles(int missionIndex){ 
 		int i = 0;
-		int i2 = 0;
 		string instring = PlayerPrefs.GetString("worldMapMissionObstacles");
 		foreach (char s in instring.ToCharArray()) {
 			{
@@ -175,7 +174,7 @@ public class WorldMapControl : MonoBehaviour {
 					char[] destTmp = instring.ToCharArray();
 					destTmp[i] = char.Parse(val.ToString());
 					instring = new string(destTmp);
-					PlayerPrefs.SetString("worldMapMissionObstacles", ("" + instring)); 
+					PlayerPrefs.SetString("worldMapMissionObstacles", instring); 
 					return;
 				}
 				i++;
@@ -208,7 +207,6 @@ public class WorldMapControl : MonoBehaviour {
 	/// </summary>
 	void SetMissionDaytime(int missionIndex){ 
 		int i = 0;
-		int i2 = 0;
 		string instring = PlayerPrefs.GetString("worldMapMissionDaytime");
 		foreach (char s in instring.ToCharArray()) {
 			{
@@ -222,7 +220,7 @@ public class WorldMapControl : MonoBehaviour {
 					char[] destTmp = instring.ToCharArray();
 					destTmp[i] = char.Parse(val.ToString());
 					instring = new string(destTmp);
-					PlayerPrefs.SetString("worldMapMissionDaytime", ("" + instring));
+					PlayerPrefs.SetString("worldMapMissionDaytime", instring);
 					return;
 				}
 				i++;
@@ -292,7 +290,7 @@ public class WorldMapControl : MonoBehaviour {
             }
         }
 
-        PlayerPrefs.SetString("worldMapPositions", ("" + instring)); 
+        PlayerPrefs.SetString("worldMapPositions", instring); 
     }
 	
 	/// <summary>
@@ -359,7 +357,7 @@ public class WorldMapControl : MonoBehaviour {
 						setMissionRankToCurrent = false;
 						char[] destTmp = instring.ToCharArray();
 						// Ranks above 9 would not fit in one digit and make char.Parse throw.
-						destTmp[i] = char.Parse((PlayerPrefs.GetInt("playerRank")).ToString());
+						destTmp[i] = char.Parse(PlayerPrefs.GetInt("playerRank").ToString());
 						instring = new string(destTmp);
 					}
 				}
@@ -375,7 +373,7 @@ public class WorldMapControl : MonoBehaviour {
             // Saving happens only on this early exit, once the pair for index playerRank is
             // processed.
             if (i3 > PlayerPrefs.GetInt("playerRank")) {
-                PlayerPrefs.SetString ("worldMapInfo", ("" + instring));
+                PlayerPrefs.SetString ("worldMapInfo", instring);
 				return;
             }
         }
