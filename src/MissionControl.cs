@@ -177,8 +177,7 @@ public class MissionControl : MonoBehaviour
 			// make mission at night if needed
 			if (isNight)
 			{
-				GameObject temp = GameObject.Find("MasterLight");
-				temp.GetComponent<Light>().intensity = 0.7f;
+				MasterLight.GetComponent<Light>().intensity = 0.7f;
 				
 			}
 		}
