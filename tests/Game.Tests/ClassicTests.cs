@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,7 +12,7 @@ namespace Game.Tests
 			play.ToMainMenu().Do("tap ClassicGameButton", "wait 0.4");
 			Assert.Equal("Your record:", play.Text("ClassicMenu/ClassicGameRecord"));
 			Assert.Equal("Start", play.Text("ClassicMenu/StartClassicGameButton"));
-			Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Untagged"), go => go.name == "ShipsFighted");
+			Assert.Empty(Play.Named("ShipsFighted"));
 			play.Do("tap StartClassicGameButton");
 			CrossLevelControl settings = Play.Settings;
 			Assert.Equal(CrossLevelControl.MissionType.classic, settings.missionType);
@@ -37,7 +36,7 @@ namespace Game.Tests
 			int record = PlayerPrefs.GetInt("ClassicRecords");
 			Assert.InRange(record, 1, 10);
 			play.Do("wait 0.1", "tap FinishMissionButton", "wait 2.1", "wait 0.4", "tap ClassicGameButton", "wait 0.4");
-			Assert.Equal(record, GameObject.FindGameObjectsWithTag("Untagged").Count(go => go.name == "ShipsFighted"));
+			Assert.Equal(record, Play.Named("ShipsFighted").Length);
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Game.Tests
 {
 	public class MissionTests
 	{
-		static int Count(string name) => GameObject.FindGameObjectsWithTag("Untagged").Count(go => go.name == name);
+		static int Count(string name) => Play.Named(name).Length;
 
 		static ShipController[] Warships => Play.Ships.Where(s => s.shipType != ShipController.ShipType.civilian).ToArray();
 
@@ -204,7 +204,7 @@ namespace Game.Tests
 		{
 			using var play = new Play();
 			play.Start(Type.combat, 5, 5, s => s.hasMines = true);
-			GameObject[] mines = GameObject.FindGameObjectsWithTag("Untagged").Where(go => go.name == "Mine(Clone)").ToArray();
+			GameObject[] mines = Play.Named("Mine(Clone)");
 			Assert.Equal(3, mines.Length);
 			Assert.All(mines, m => Assert.InRange(m.transform.position.y, -1.11f, -0.99f));
 			GameObject target = mines.OrderBy(m => Math.Abs(m.transform.position.x / (m.transform.position.z + 2.5f))).First();
@@ -224,7 +224,7 @@ namespace Game.Tests
 			play.Start(Type.combat, 5, 5, s => { s.environment = 1; s.hasIcebergs = true; });
 			Assert.Null(GameObject.Find("NormalGameBox"));
 			Assert.NotNull(GameObject.Find("IceGameBox"));
-			GameObject[] icebergs = GameObject.FindGameObjectsWithTag("Untagged").Where(go => go.name == "Iceberg(Clone)").ToArray();
+			GameObject[] icebergs = Play.Named("Iceberg(Clone)");
 			Assert.Equal(2, icebergs.Length);
 			GameObject target = icebergs.OrderBy(i => Math.Abs(i.transform.position.x / (i.transform.position.z + 2.5f))).First();
 			float x = target.transform.position.x;

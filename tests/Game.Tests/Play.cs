@@ -57,6 +57,9 @@ namespace Game.Tests
 
 		public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
+		// The active objects of that name, untagged as clones and menu items are.
+		public static GameObject[] Named(string name) => GameObject.FindGameObjectsWithTag("Untagged").Where(go => go.name == name).ToArray();
+
 		public static CrossLevelControl Settings => Session.crossLevelControl.GetComponent<CrossLevelControl>();
 
 		// Through the policy and the splash to the main menu's first menu.
